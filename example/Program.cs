@@ -80,6 +80,8 @@ public static class Host
             "buttons: " + string.Join(", ", Scenes.Buttons.Where(b => b.Value.shown.activeInHierarchy).Select(b => b.Key + Look(b.Value.shown))),
             "sounds: " + string.Join(", ", Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying).Select(s => s.gameObject.name)),
         };
+        var bars = Object.FindObjectsOfType<Image>().Where(i => i.fillAmount < 1).Select(i => $"{i.gameObject.name} {i.fillAmount:0.00}");
+        if (bars.Any()) lines.Add("bars: " + string.Join(", ", bars));
         var hearts = GameObject.FindGameObjectWithTag("HealthBar");
         if (hearts) lines.Add("hearts: " + Object.FindObjectsOfType<Transform>().Count(t => t.parent == hearts.transform));
         if (Scenes.Current == 0)

@@ -47,7 +47,7 @@ public class TextCrossFade : MonoBehaviour
 
     public void Fade()
     {
-        StartCoroutine(FadeText());
+        StartCoroutine(isFade ? UnFadeText() : FadeText());
     }
 
 }
