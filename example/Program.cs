@@ -58,8 +58,10 @@ public static class Host
                     Console.WriteLine(words[1] + " is not shown");
                     return false;
                 }
+                int scene = Scenes.Current;
                 button.click();
                 Engine.Frame();
+                if (Scenes.Current != scene) Engine.Frame(); // the new scene's first frame
                 return true;
             case "key" when Enum.TryParse<KeyCode>(words[1], out var key):
                 Engine.Press(key);
@@ -87,7 +89,7 @@ public static class Host
         if (Scenes.Current == 0)
         {
             var player = GameObject.FindGameObjectWithTag("Player").transform;
-            lines.Add($"player: x {player.position.x:0.00}, y {player.position.y:0.00}"
+            lines.Add($"player {player.GetComponent<CharacterScript>()?.name}: x {player.position.x:0.00}, y {player.position.y:0.00}"
                 + (player.localRotation.y != 0 ? ", spinning" : "") + (GameObject.FindGameObjectWithTag("JumpParticle") ? ", jump particle" : ""));
             var enemies = GameObject.FindGameObjectsWithTag("Enemy");
             lines.Add($"enemies: {enemies.Length}" + string.Concat(enemies.Select(e => $" [x {e.transform.position.x:0.0} z {e.transform.position.z:0.0}]")));

@@ -5,21 +5,31 @@ using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The jobs of scene 0, driven through the start's typed commands.</summary>
-public class GameTests
+/// <summary>Each test starts the program afresh, with nothing saved.</summary>
+public abstract class FreshStart
 {
-    public GameTests()
+    protected FreshStart()
     {
         PlayerPrefs.DeleteAll();
+        Restart();
+    }
+
+    /// <summary>Starts the program again: the saved values stay, the statics do not.</summary>
+    protected static void Restart()
+    {
         ParamsScript.BoughtCharacters = null;
         Host.Start();
     }
 
-    static void Do(params string[] commands)
+    protected static void Do(params string[] commands)
     {
         foreach (var command in commands) Assert.True(Host.Do(command), command);
     }
+}
 
+/// <summary>The jobs of scene 0, driven through the start's typed commands.</summary>
+public class GameTests : FreshStart
+{
     static GameObject Enemy(float x, float z) => Object.Instantiate(Scenes.Enemies[0], new Vector3(x, 0.5f, z), Quaternion.identity);
     static Count Count => GameObject.FindGameObjectWithTag("Count").GetComponent<Count>();
     static Transform Player => GameObject.FindGameObjectWithTag("Player").transform;
@@ -151,27 +161,27 @@ public class GameTests
     public void WhenTheOfferRunsOutTheRunEndsAndRecordAndCoinsAreKept()
     {
         PlayerPrefs.SetInt("SaveCount", 5);
-        Host.Start();
+        Restart();
         Do("wait 1.5", "click start");
         Enemy(2, 0.4f);
         Do("swipe right", "wait 1", "swipe left");
         LoseThreeHearts();
         Do("wait 5");
         Assert.Contains("enemies: 0", Host.Screen());
-        Assert.Contains("player: x 0.00", Host.Screen());
+        Assert.Contains("Cube: x 0.00", Host.Screen());
         Assert.Contains("buttons: start, store", Host.Screen());
         Assert.Contains("Record \"5\"", Host.Screen());
         Assert.Contains("Money \"1\"", Host.Screen());
         string pulse = Host.Screen();
         Do("wait 1");
         Assert.NotEqual(pulse.Contains("(faded)"), Host.Screen().Contains("(faded)"));
-        Host.Start();
+        Restart();
         Assert.Contains("Money \"1\"", Host.Screen());
         Do("wait 1", "click start");
         for (int i = 0; i < 6; i++) { Enemy(2, 0.4f); Do("swipe right", "wait 1", "swipe left", "wait 0.2"); }
         LoseThreeHearts();
         Do("wait 5");
-        Host.Start();
+        Restart();
         Assert.Contains("Record \"6\"", Host.Screen());
         Assert.Contains("Money \"7\"", Host.Screen());
     }
@@ -180,7 +190,7 @@ public class GameTests
     public void EveryThirdEndedRunShowsAnAd()
     {
         PlayerPrefs.SetInt("AdvCount", 2);
-        Host.Start();
+        Restart();
         Do("click start");
         LoseThreeHearts();
         Do("wait 5");
