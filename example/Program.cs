@@ -93,6 +93,7 @@ public static class Host
                 + (player.localRotation.y != 0 ? ", spinning" : "") + (GameObject.FindGameObjectWithTag("JumpParticle") ? ", jump particle" : ""));
             var enemies = GameObject.FindGameObjectsWithTag("Enemy");
             lines.Add($"enemies: {enemies.Length}" + string.Concat(enemies.Select(e => $" [x {e.transform.position.x:0.0} z {e.transform.position.z:0.0}]")));
+            lines.Add("clouds:" + string.Concat(Object.FindObjectsOfType<CloudScript>().Select(c => $" [z {c.transform.position.z:0.0}]")));
         }
         else
             lines.Add("row: " + string.Join(", ", Object.FindObjectsOfType<CharacterScript>()
