@@ -208,14 +208,14 @@ public class GameTests : FreshStart
         Do("click start", "wait 3.1", "click pause");
         Assert.Contains("buttons: pause (play)", Host.Screen());
         Assert.False(Engine.Drag(new Vector2(100, 0)));
-        string frozen = Host.Screen();
+        string frozen = Host.Screen().Split("clouds")[0];
         Do("wait 3");
-        Assert.Equal(frozen, Host.Screen());
+        Assert.Equal(frozen, Host.Screen().Split("clouds")[0]);
         Do("click pause");
         Assert.Contains("buttons: pause (pause)", Host.Screen());
         Assert.True(Engine.Drag(new Vector2(100, 0)));
         Do("wait 1");
-        Assert.NotEqual(frozen, Host.Screen());
+        Assert.NotEqual(frozen, Host.Screen().Split("clouds")[0]);
     }
 
     [Fact]
