@@ -61,7 +61,7 @@ public static class Host
                 int scene = Scenes.Current;
                 button.click();
                 Engine.Frame();
-                if (Scenes.Current != scene) Engine.Frame(); // the new scene's first frame
+                if (Scenes.Current != scene) Engine.Run(0.04f); // the new scene's first frames
                 return true;
             case "key" when Enum.TryParse<KeyCode>(words[1], out var key):
                 Engine.Press(key);
