@@ -36,8 +36,6 @@ namespace UnityEngine
             float distance = step.magnitude;
             return distance <= maxDistanceDelta || distance == 0 ? target : current + step * (maxDistanceDelta / distance);
         }
-
-        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
     /// <summary>A turn. Euler angles are in degrees, applied about z, then x, then y.</summary>
