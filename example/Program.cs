@@ -71,8 +71,8 @@ public static class Host
         return false;
     }
 
-    /// <summary>What the screen shows: texts, hearts, buttons, sounds, and the player and enemies or the
-    /// shop's row of characters.</summary>
+    /// <summary>What the screen shows: texts, buttons, sounds, countdown bars, hearts, and the player,
+    /// enemies and clouds or the shop's row of characters.</summary>
     public static string Screen()
     {
         var lines = new List<string>

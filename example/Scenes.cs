@@ -13,8 +13,8 @@ public static class Scenes
     /// <summary>The loaded scene's buttons by name: the object that must be active, and what a click calls.</summary>
     public static readonly Dictionary<string, (GameObject shown, Action click)> Buttons = new Dictionary<string, (GameObject, Action)>();
     public static int Current;
-    /// <summary>Scene 0's enemy and cloud prefabs.</summary>
-    public static GameObject[] Enemies, Clouds;
+    /// <summary>Scene 0's enemy prefabs.</summary>
+    public static GameObject[] Enemies;
 
     public static void Register()
     {
@@ -46,10 +46,9 @@ public static class Scenes
         return label;
     }
 
-    static AudioSource Sound(string name, string tag, float length = 1, bool loop = false)
+    static AudioSource Sound(string name, string tag, bool loop = false)
     {
         var sound = Add<AudioSource>(Make(name, tag));
-        sound.length = length;
         sound.loop = loop;
         return sound;
     }
@@ -104,7 +103,7 @@ public static class Scenes
             Box(enemy, new Vector3(1, 1, 1));
             return Engine.Prefab(enemy);
         }).ToArray();
-        Clouds = new[] { "Cloud", "BigCloud" }.Select(name =>
+        var clouds = new[] { "Cloud", "BigCloud" }.Select(name =>
         {
             var cloud = Make(name);
             Add<CloudScript>(cloud, ("speed", 4f));
@@ -114,10 +113,10 @@ public static class Scenes
 
         var spawners = lanes.Select(lane => Make("Spawner", at: lane.transform.position + new Vector3(0, 0.5f, 40))).ToArray();
         foreach (var spawner in spawners) Add<Spawn>(spawner, ("spawnObjects", Enemies));
-        Add<CloudSpawn>(Make("CloudSpawner", at: new Vector3(5, 6, 30)), ("clouds", Clouds));
+        Add<CloudSpawn>(Make("CloudSpawner", at: new Vector3(5, 6, 30)), ("clouds", clouds));
 
-        var record = Text("Record", "0", "Record");
-        var money = Text("Money", "0", "Money");
+        Text("Record", "0", "Record");
+        Text("Money", "0", "Money");
         var score = Text("Score", "0");
         var hearts = Make("HealthBar", "HealthBar");
         var heart = Enumerable.Range(0, 3).Select(i => Make("Heart" + i, parent: hearts)).ToArray();
