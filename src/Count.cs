@@ -143,13 +143,14 @@ public class Count : MonoBehaviour
             healthbar[i].SetActive(true);
     }
     /// <summary>
-    /// Does nothing unless coins cover paycount. Setting flag makes the waiting Death coroutine end
-    /// without calling Die.
+    /// Does nothing unless coins cover paycount. Stopping the waiting Death coroutine ends it
+    /// without calling Die, so it can't end a later death's window.
     /// </summary>
     public void ContinueToPlay()
     {
         if (ParamsScript.money >= paycount)
         {
+            StopAllCoroutines();
             flag = true;
             health = 3;
 

@@ -48,7 +48,7 @@ public class Moving : MonoBehaviour
             RaycastHit hit;
             Vector3 start = new Vector3(transform.position.x, transform.position.y + 1.4f, transform.position.z);
             Ray ray1 = new Ray(start, transform.forward);
-            if (Physics.Raycast(ray1, out hit, 0.6f) && hit.collider.tag == "Player")
+            if (count.health > 0 && Physics.Raycast(ray1, out hit, 0.6f) && hit.collider.tag == "Player")
             {
 
                 // After the decrement, health is the index of the heart to hide: going from 3 to 2
@@ -63,7 +63,7 @@ public class Moving : MonoBehaviour
             RaycastHit hit1;
             Ray ray = new Ray(transform.position, transform.up);
             // This ray has no length limit, so it hits anything tagged Player along transform.up.
-            if (Physics.Raycast(ray, out hit1) && hit1.collider.tag == "Player")
+            if (count.health > 0 && Physics.Raycast(ray, out hit1) && hit1.collider.tag == "Player")
             {
                 
                 count.health--;

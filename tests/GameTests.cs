@@ -133,9 +133,20 @@ public class GameTests : FreshStart
         Do("click continue");
         LoseThreeHearts();
         Assert.Contains("Price \"100\"", Host.Screen());
+        Do("wait 4"); // the first offer's 5 s are over, the second's are not
+        Assert.Contains("buttons: continue\n", Host.Screen().Replace("\r", "") + "\n");
         Do("click continue");
         LoseThreeHearts();
         Assert.Contains("Price \"200\"", Host.Screen());
+    }
+
+    [Fact]
+    public void TwoEnemiesTakingTheLastHeartInOneStepStillOpenTheOffer()
+    {
+        Do("click start");
+        Enemy(0, 6);
+        LoseThreeHearts();
+        Assert.Contains("buttons: continue\n", Host.Screen().Replace("\r", "") + "\n");
     }
 
     [Fact]

@@ -63,6 +63,8 @@ namespace UnityEngine
         /// <summary>Runs the routine up to its first yield now; the engine resumes it when its wait is over.</summary>
         public void StartCoroutine(IEnumerator routine) => Engine.Resume(new Engine.Routine { owner = this, steps = routine });
 
+        public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
+
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Engine.invokes.Add(new Engine.Invoke { owner = this, method = methodName, due = Engine.now + time, rate = repeatRate });
 
