@@ -4,6 +4,7 @@ using UnityEngine;
 using TMPro;
 
 using UnityEngine.Advertisements;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Holds the run state: score, lives, death count and continue price. It also persists the record
@@ -217,7 +218,7 @@ public class Count : MonoBehaviour
     /// <summary>
     /// Opens a 5-second window to pay for a continue. It matches PayScript's 5-second countdown.
     /// </summary>
-    public System.Collections.IEnumerator Death()
+    public IEnumerator Death()
     {
         // Coins collected during the run are saved first, so they persist whether or not the
         // player continues.
@@ -286,6 +287,6 @@ public class Count : MonoBehaviour
     public void ToStore(){
         // The player instance is destroyed before scene index 1 loads.
         Destroy(cube);
-        UnityEngine.SceneManagement.SceneManager.LoadScene(1);
+        SceneManager.LoadScene(1);
     }
 }
