@@ -18,7 +18,7 @@ public class CloudSpawn : MonoBehaviour
 
     private void SpawnClouds()
     {
-        GameObject obj = Instantiate(clouds[Random.Range(0, clouds.Length)], transform.position, Quaternion.Euler(0, 90, 0));
+        Instantiate(clouds[Random.Range(0, clouds.Length)], transform.position, Quaternion.Euler(0, 90, 0));
     }
 
     public void StartInvokeClouds()

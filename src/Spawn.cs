@@ -34,7 +34,7 @@ public class Spawn : MonoBehaviour
     private void SpawnObj()
     {
        
-        GameObject obj = Instantiate(spawnObjects[Random.Range(0,spawnObjects.Length)], transform.position, Quaternion.identity);
+        Instantiate(spawnObjects[Random.Range(0,spawnObjects.Length)], transform.position, Quaternion.identity);
     }
     public void StartInvoke()
     {
