@@ -58,7 +58,7 @@ public class Moving : MonoBehaviour
                 healthbar.transform.GetChild(count.health).gameObject.SetActive(false);
                 Handheld.Vibrate();
 
-                ChangeColor();
+                RemoveAfterHit();
             }
             RaycastHit hit1;
             Ray ray = new Ray(transform.position, transform.up);
@@ -101,7 +101,7 @@ public class Moving : MonoBehaviour
             fall = false;
         }
     }
-    void ChangeColor()
+    void RemoveAfterHit()
     {
         Destroy(gameObject);
     }
