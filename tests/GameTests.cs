@@ -27,7 +27,7 @@ public abstract class FreshStart
     }
 }
 
-/// <summary>The jobs of scene 0, driven through the start's typed commands.</summary>
+/// <summary>Play in scene 0, driven through the start's typed commands.</summary>
 public class GameTests : FreshStart
 {
     static GameObject Enemy(float x, float z) => Object.Instantiate(Scenes.Enemies[0], new Vector3(x, 0.5f, z), Quaternion.identity);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The jobs of the shop, scene 1, opened with the store button between runs.</summary>
+/// <summary>The shop, scene 1, opened with the store button between runs.</summary>
 public class ShopTests : FreshStart
 {
     [Fact]
